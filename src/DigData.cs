@@ -6,10 +6,6 @@ using TMPro;
 using System;
 using System.IO;
 
-public enum PepoleState
-{
-    stand,move,result
-}
 /// <summary>
 /// 挖掘机数据
 /// </summary>

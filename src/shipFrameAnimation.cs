@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeftOrRight
-{
-    Left,Right
-}
-
 public class shipFrameAnimation : MonoBehaviour
 {
     public Sprite[] rightSprite;
