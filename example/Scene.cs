@@ -140,7 +140,7 @@ public static class Scene
         GameObject wheel = Make("wheel", canvas);
         wheel.transform.localPosition = new Vector3(0, -700);
         Turntable turntable = wheel.AddComponent<Turntable>();
-        GameObject slice = Make("slice", null);
+        GameObject slice = new GameObject("slice");
         Make("image", slice);
         Make("text", slice).AddComponent<Text>();
         turntable.prefab = Host.Prefab(slice);
@@ -380,7 +380,7 @@ public static class Scene
         }
     }
 
-    static GameObject Named(string name) => Live(GameObject.Find("Canvas")).FirstOrDefault(g => g.name == name);
+    public static GameObject Named(string name) => Live(GameObject.Find("Canvas")).FirstOrDefault(g => g.name == name);
 
     /// <summary>
     /// Runs one typed command; returns false on quit.

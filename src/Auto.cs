@@ -25,11 +25,18 @@ public class Auto : MonoSingleton<Auto>
     {
         LeftOrRight leftOrRight;
         // Mask 512 is layer 9 only. The circle is 50 units above this object with radius 150.
-        // col[0] is whichever hit the query returns first, not necessarily the nearest.
         Collider2D[] col = Physics2D.OverlapCircleAll(transform.position + Vector3.up * 50, 150f, 512);
         if (col.Length > 0)
         {
-            if (col[0].transform.position.x > player.position.x)
+            Collider2D nearest = col[0];
+            foreach (Collider2D item in col)
+            {
+                if (Vector3.Distance(item.transform.position, player.position) < Vector3.Distance(nearest.transform.position, player.position))
+                {
+                    nearest = item;
+                }
+            }
+            if (nearest.transform.position.x > player.position.x)
             {
                 return LeftOrRight.Right;
             }

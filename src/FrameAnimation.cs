@@ -15,8 +15,11 @@ public class FrameAnimation : MonoBehaviour
 
     private void OnEnable()
     {
-        // Each enable adds another repeating call and nothing here cancels it on disable.
         InvokeRepeating("Animation", 0, 0.15f);
+    }
+    private void OnDisable()
+    {
+        CancelInvoke("Animation");
     }
 
     void Animation()
