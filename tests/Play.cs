@@ -62,15 +62,20 @@ public abstract class Play : IDisposable
     protected static GameObject Ahead(string item, float dx = 106, float dy = 106)
     {
         Vector3 target = Of<Player>().transform.position + new Vector3(dx, dy);
-        foreach (GameObject picked in Under("TerrainALL").Where(g => g.GetComponent<ReusableObject>() is not null and not TerrainObject))
-        {
-            picked.SetActive(false);
-        }
+        Clear();
         Transform cell = Under("TerrainALL").Where(g => g.tag == Tag.Floor && g.activeInHierarchy)
             .Select(g => g.transform).First(c => Vector3.Distance(c.position, target) < 30);
         GameObject go = Of<ObjectPool>().Spawn(item, cell.parent);
         go.transform.localPosition = cell.localPosition;
         return go;
+    }
+
+    protected static void Clear()
+    {
+        foreach (GameObject picked in Under("TerrainALL").Where(g => g.GetComponent<ReusableObject>() is not null and not TerrainObject))
+        {
+            picked.SetActive(false);
+        }
     }
 
     /// <summary>
