@@ -56,13 +56,12 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>
-    /// Clears the items around the rocket (as if picked) and puts one on the cell that a tap digs
-    /// into, as TerrainObject places them.
+    /// Puts an item on the cell at that offset from the rocket (by default the one that a right tap
+    /// digs into), as TerrainObject places them.
     /// </summary>
     protected static GameObject Ahead(string item, float dx = 106, float dy = 106)
     {
         Vector3 target = Of<Player>().transform.position + new Vector3(dx, dy);
-        Clear();
         Transform cell = Under("TerrainALL").Where(g => g.tag == Tag.Floor && g.activeInHierarchy)
             .Select(g => g.transform).First(c => Vector3.Distance(c.position, target) < 30);
         GameObject go = Of<ObjectPool>().Spawn(item, cell.parent);
@@ -70,6 +69,9 @@ public abstract class Play : IDisposable
         return go;
     }
 
+    /// <summary>
+    /// Hides every item on the terrain, as if picked.
+    /// </summary>
     protected static void Clear()
     {
         foreach (GameObject picked in Under("TerrainALL").Where(g => g.GetComponent<ReusableObject>() is not null and not TerrainObject))

@@ -80,3 +80,111 @@ public class RoundTests : Play
         }
     }
 }
+
+public class PickupAndEndTests : Play
+{
+    [Fact]
+    public void LocationHidesItemsAtTheLandingSpotAndPickupsPayCountPullAndRefuel()
+    {
+        Player player = Of<Player>();
+        DigData data = Of<DigData>();
+        Run("click start", "wait 2.5");
+        Vector3 landing = player.Location.transform.position;
+        GameObject hidden = Ahead("Masonry3", landing.x - player.transform.position.x, landing.y - player.transform.position.y);
+        Run("frames 2");
+        Assert.False(hidden.activeSelf);
+        Run("wait 3.5");
+
+        Clear();
+        Ahead("Masonry2");
+        Run("tap 900", "wait 0.5");
+        Assert.Equal(12, data.HoldMoney);
+        Assert.Equal(1, data.holdResNumDic[2]);
+        Assert.Equal("+$12", Under("addMoneyParent").Single(g => g.activeSelf && g.name == "digjiaqian(Clone)").GetComponent<Text>().text);
+
+        Ahead("Fuel");
+        Run("tap 900", "wait 0.5");
+        Assert.Equal(15, data.MaxStep);
+        Assert.Equal("2/15", Label("textStep"));
+
+        int depth = player.Length;
+        Ahead("Sprint");
+        Run("tap 900", "wait 1");
+        Assert.Equal(LeftOrRight.Up, player.leftOrRight);
+        Assert.Equal(depth + 5, player.Length);
+
+        Ahead("Magnet");
+        Ahead("Masonry4", -106, 318);
+        Run("tap 900", "wait 3");
+        Assert.Equal(1, data.holdResNumDic[4]);
+        Assert.Equal(12 + 25, data.HoldMoney);
+    }
+
+    [Fact]
+    public void AutoDigTakesTheNearestOresSideAndChainsStepsUntilTheyRunOut()
+    {
+        DigData data = Of<DigData>();
+        Launch();
+        Run("tap 200", "wait 0.5", "tap 900", "wait 0.5");
+        Clear();
+        Ahead("Masonry1", 0, 212);
+        Ahead("Masonry1");
+        Assert.Equal(LeftOrRight.Right, Of<Auto>().MinDisRes());
+
+        Run("click auto", "wait 5");
+        Assert.Equal(data.MaxStep, data.StepNumber);
+        Assert.True(Of<Player>().isDown);
+    }
+
+    [Fact]
+    public void SpentStepsEndTheRoundWithTheHarvestAndCollectStartsTheNext()
+    {
+        Player player = Of<Player>();
+        DigData data = Of<DigData>();
+        Launch();
+        data.MaxStep = 1;
+        Clear();
+        Ahead("Masonry2");
+        Run("tap 900", "wait 16");
+        Assert.Equal(player.Length, data.LastLength);
+        Assert.DoesNotContain(Under("Paces"), g => g.activeSelf);
+        Assert.Contains("22", TerrainMono.TerrainV2.Keys);
+        Assert.True(TerrainMono.TerrainV2.Values.All(t => t.activeSelf && t.transform.parent.name == "TerrainALL"));
+        Assert.Equal("$12", Label("price"));
+        Assert.Equal("x 1", Label("count"));
+        Assert.Equal("$12", Label("allMoneyText"));
+        Assert.Equal(12 + 12 * 10, data.HoldMoney);
+        Assert.True(player.rewardUIPanel.activeSelf);
+        Assert.True(Of<Pointer>().isSpeed);
+
+        Run("click collect", "wait 2");
+        Assert.Equal(300 + 132, data.Money);
+        Assert.False(player.harvestPanel.activeSelf);
+        Launch();
+        Assert.False(player.isDown);
+        Assert.Equal(0, data.StepNumber);
+    }
+
+    [Fact]
+    public void FrameAnimationsFollowTheDigSideAndKeepTheirPace()
+    {
+        Player player = Of<Player>();
+        Run("click start", "frames 40");
+        Assert.StartsWith("spriteMove", Of<Pointer>().pepole1.GetComponent<Image>().sprite.name);
+        Run("wait 6", "tap 900", "wait 0.5");
+        Assert.StartsWith("rightSprite", player.shipImg.sprite.name);
+        Run("tap 200", "wait 0.5");
+        Assert.StartsWith("leftSprite", player.shipImg.sprite.name);
+
+        Image flame = player.flameMove.GetComponent<Image>();
+        player.flameMove.SetActive(true);
+        int changes = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            Sprite last = flame.sprite;
+            Scene.Frames(1);
+            changes += flame.sprite == last ? 0 : 1;
+        }
+        Assert.InRange(changes, 5, 8);
+    }
+}
