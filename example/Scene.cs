@@ -169,6 +169,7 @@ public static class Scene
         Under(digData.percentageGame, digData.percentageText.gameObject, digData.percentageImage.gameObject);
         Under(rewardUIPanel, digData.settleText[0].gameObject, digData.settleText[1].gameObject);
         Under(offlinePanel, digData.offlineMoneyText.gameObject, digData.collectText.gameObject, digData.douleText.gameObject);
+        Under(endGame.newPanel, endGame.rewardMoneyText.gameObject, endGame.newMasonryText.gameObject, endGame.newMasonryImg.gameObject);
         Under(scenesUI, player.textLength.gameObject, player.textStep.gameObject, digData.moneyText1.gameObject,
             player.partitionLine.gameObject, player.lineDownText.gameObject);
         Under(lvBut, digData.butLength.gameObject, digData.butStep.gameObject, digData.butOffline.gameObject);
