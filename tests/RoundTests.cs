@@ -76,8 +76,8 @@ public class RoundTests : Play
         foreach (TerrainObject tile in tiles.Select(t => t.GetComponent<TerrainObject>()))
         {
             Assert.All(tile.listFloor, a => Assert.DoesNotContain(tile.listFloor, b => System.Math.Abs(a.x - b.x) + System.Math.Abs(a.y - b.y) == 1));
-            Assert.All(Under("TerrainALL").Select(g => g.GetComponent<Masonry>()).Where(m => m != null), m => Assert.Contains(m.ID, stageOres));
         }
+        Assert.All(Under("TerrainALL").Select(g => g.GetComponent<Masonry>()).Where(m => m != null), m => Assert.Contains(m.ID, stageOres));
     }
 }
 
