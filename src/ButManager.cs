@@ -60,8 +60,7 @@ public class ButManager : MonoSingleton<ButManager>
     public void LvStepOclick()
     {
         MonoSingleton<Sound>.Instance.playEffect("按钮Buttom");
-        // The step upgrade is refused when money is short; the length and offline upgrades below
-        // make no such check and subtract the cost anyway.
+        // Each upgrade is refused when money is short.
         if (MonoSingleton<DigData>.Instance.Money < SetpCost)
         {
             return;
@@ -75,6 +74,10 @@ public class ButManager : MonoSingleton<ButManager>
     public void LvLengthOclick()
     {
         MonoSingleton<Sound>.Instance.playEffect("按钮Buttom");
+        if (MonoSingleton<DigData>.Instance.Money < LengthCost)
+        {
+            return;
+        }
         int cost = LengthCost;
         MonoSingleton<DigData>.Instance.LengthGrade++;
         MonoSingleton<DigData>.Instance.Money -= cost;
@@ -86,6 +89,10 @@ public class ButManager : MonoSingleton<ButManager>
         // The offline level stops at 87.
         if (MonoSingleton<DigData>.Instance.OfflineGrade >= 87)
        {
+            return;
+        }
+        if (MonoSingleton<DigData>.Instance.Money < OfflineCost)
+        {
             return;
         }
         int cost = OfflineCost;

@@ -243,7 +243,7 @@ public class DigData : MonoSingleton<DigData>
         while (i < 20)
         {
             i++;
-            lengthSlider1.value += (value / 20);
+            lengthSlider1.value += (nowLength - lengthSlider1.value) / (21 - i);
             yield return null;
         }
     }
@@ -351,7 +351,6 @@ public class DigData : MonoSingleton<DigData>
     {
 
         int tempAddMoney = money1;
-        int tempMoney = Money;
         if (money1 < 50)
         {
             while (tempAddMoney > 0)
@@ -361,9 +360,7 @@ public class DigData : MonoSingleton<DigData>
                 Money++;
                 yield return null;
             }
-            // The final assignment corrects for rounding in the stepped count; for 130 the steps
-            // add 26 five times.
-            Money = tempMoney + money1;
+            Money += tempAddMoney;
         }
         else
         {
@@ -374,7 +371,9 @@ public class DigData : MonoSingleton<DigData>
                 Money += money1 / 25;
                 yield return null;
             }
-            Money = tempMoney + money1;
+            // The steps of money1 / 25 can add more than money1; tempAddMoney is then below 0 and
+            // takes the extra back.
+            Money += tempAddMoney;
         }
     }
     public int Money
@@ -409,10 +408,9 @@ public class DigData : MonoSingleton<DigData>
         // badge.
         int tempMoney = money;
         int temp = 0;
-        while (tempMoney > 0)
+        while (tempMoney > 0 && LengthGrade + temp < MonoSingleton<DataManger>.Instance.dataObject.Count)
         {
-            // dataObject must hold entries past the current grade, because the loop reads ahead
-            // until the money runs out.
+            // The loop reads ahead until the money or dataObject runs out.
             tempMoney -= MonoSingleton<DataManger>.Instance.dataObject[LengthGrade + temp].cost;
             if (MonoSingleton<DataManger>.Instance.dataObject[LengthGrade + temp].length > MonoSingleton<DataManger>.Instance.dataBigShut[BigCheckpoint - 1].maxLvLength)
             {
@@ -430,7 +428,7 @@ public class DigData : MonoSingleton<DigData>
         }
         temp = 0;
         tempMoney = money;
-        while (tempMoney > 0)
+        while (tempMoney > 0 && StepGrade + temp < MonoSingleton<DataManger>.Instance.dataObject.Count)
         {
             tempMoney -= MonoSingleton<DataManger>.Instance.dataObject[StepGrade + temp].cost;
             temp++;
@@ -442,7 +440,7 @@ public class DigData : MonoSingleton<DigData>
         }
         temp = 0;
         tempMoney = money;
-        while (tempMoney > 0)
+        while (tempMoney > 0 && OfflineGrade + temp < MonoSingleton<DataManger>.Instance.dataObject.Count)
         {
             tempMoney -= MonoSingleton<DataManger>.Instance.dataObject[OfflineGrade + temp].cost;
             temp++;

@@ -27,6 +27,11 @@ public class ProgressTests : Play
         data.Money = buttons.SetpCost - 1;
         buttons.LvStepOclick();
         Assert.Equal(2, data.StepGrade);
+        data.Money = buttons.LengthCost - 1;
+        buttons.LvLengthOclick();
+        data.Money = buttons.OfflineCost - 1;
+        buttons.LvOfflineOclick();
+        Assert.Equal((2, 2), (data.LengthGrade, data.OfflineGrade));
 
         data.Money = 100000;
         data.LengthGrade = 8;
@@ -36,6 +41,8 @@ public class ProgressTests : Play
         data.OfflineGrade = 87;
         Run("click butOffline");
         Assert.Equal(87, data.OfflineGrade);
+        data.Money = 10000000;
+        Assert.Equal("$10000000", Label("moneyText"));
 
         data.BigCheckpoint = 3;
         data.StepGrade = 1;
