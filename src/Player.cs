@@ -645,23 +645,21 @@ public class Player : MonoSingleton<Player>
     void JudgeOne(int i, int j)
     {
         GameObject obj=null;
-        // Tiles are keyed by x and y joined with no separator, so (1, 12) and (11, 2) share the
-        // key "112" and one of them will not be spawned.
-        if (!TerrainMono.TerrainV2.ContainsKey((i + string.Empty + j)))
+        if (!TerrainMono.TerrainV2.ContainsKey((i + "," + j)))
         {
             obj = MonoSingleton<ObjectPool>.Instance.Spawn("terrain", Parent.transform);
             obj.transform.localPosition = MonoSingleton<Game>.Instance.AllTerrainPositionItem[i].AllTerrain[j];
             obj.GetComponent<TerrainObject>().x = i;
             obj.GetComponent<TerrainObject>().y = j;
-            TerrainMono.TerrainV2[(i + string.Empty + j)] = obj;
+            TerrainMono.TerrainV2[(i + "," + j)] = obj;
         }
 
     }
     void DestoryTerrain(int x, int y)
     {
-        if (TerrainMono.TerrainV2.ContainsKey((x + string.Empty + y)))
+        if (TerrainMono.TerrainV2.ContainsKey((x + "," + y)))
         {
-            MonoSingleton<ObjectPool>.Instance.Unspawn(TerrainMono.TerrainV2[(x + string.Empty + y)]);
+            MonoSingleton<ObjectPool>.Instance.Unspawn(TerrainMono.TerrainV2[(x + "," + y)]);
         }
     }
 

@@ -7,8 +7,7 @@ public static class TerrainMono//地图管理类
 {
     public static Dictionary<string, bool> isActivedic = new Dictionary<string, bool>();
     /// <summary>
-    /// Keys join x and y as text, so they stay unique only while both coordinates are single
-    /// digits.
+    /// Keys join x and y as text with a comma, e.g. "1,12".
     /// </summary>
     public static Dictionary<string, GameObject> TerrainV2 = new Dictionary<string, GameObject>();
 
@@ -31,7 +30,7 @@ public static class TerrainMono//地图管理类
                 terrain.GetComponent<TerrainObject>().x = i;
                 terrain.GetComponent<TerrainObject>().y = j;
                 //保存坐标
-                TerrainV2[i + string.Empty + j] = terrain;
+                TerrainV2[i + "," + j] = terrain;
             }
         }
     }

@@ -326,7 +326,7 @@ public class TerrainObject : ReusableObject//物体类，继承可复用物体�
     }
 
     /// <summary>
-    /// The dictionary key is x followed by y as text, e.g. x = 1, y = 2 gives "12".
+    /// The dictionary key is x and y as text with a comma, e.g. x = 1, y = 2 gives "1,2".
     /// </summary>
     public override void OnUnSpawn() //回收方法
     {
@@ -334,7 +334,7 @@ public class TerrainObject : ReusableObject//物体类，继承可复用物体�
         //碰撞体启用
         GetComponent<Collider2D>().enabled = true;
         //回收时移除字典中的索引
-        TerrainMono.TerrainV2.Remove(this.x+string.Empty+this.y);
+        TerrainMono.TerrainV2.Remove(this.x+","+this.y);
         int c = transform.childCount;
         //如果有子对象 说明需要回收
         //根据默认子对象轮询并实现回收

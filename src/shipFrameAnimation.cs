@@ -36,8 +36,8 @@ public class shipFrameAnimation : MonoBehaviour
                     break;
             }
             // tempSprite stays null until the first switch runs, and leftOrRight always picks one
-            // of the two sets.
-            selfImage.sprite = tempSprite[i];
+            // of the two sets. i can be past the end of the other, shorter set after a turn.
+            selfImage.sprite = tempSprite[i % tempSprite.Length];
             i++;
             if (i >= tempSprite.Length)
             {

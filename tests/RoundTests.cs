@@ -148,7 +148,7 @@ public class PickupAndEndTests : Play
         Run("tap 900", "wait 16");
         Assert.Equal(player.Length, data.LastLength);
         Assert.DoesNotContain(Under("Paces"), g => g.activeSelf);
-        Assert.Contains("22", TerrainMono.TerrainV2.Keys);
+        Assert.Contains("2,2", TerrainMono.TerrainV2.Keys);
         Assert.True(TerrainMono.TerrainV2.Values.All(t => t.activeSelf && t.transform.parent.name == "TerrainALL"));
         Assert.Equal("$12", Label("price"));
         Assert.Equal("x 1", Label("count"));
@@ -157,8 +157,8 @@ public class PickupAndEndTests : Play
         Assert.True(player.rewardUIPanel.activeSelf);
         Assert.True(Of<Pointer>().isSpeed);
 
-        Run("click collect", "wait 2");
-        Assert.Equal(300 + 132, data.Money);
+        Run("click collect", "frames 5", "click butStep", "wait 2");
+        Assert.Equal(300 + 132 - 82, data.Money);
         Assert.False(player.harvestPanel.activeSelf);
         Launch();
         Assert.False(player.isDown);
