@@ -227,7 +227,7 @@ public class DigData : MonoSingleton<DigData>
             // it jumps straight to the value.
             if (!MonoSingleton<Player>.Instance.isDown)
             {
-                StartCoroutine(LengthSlider(nowLength - lengthSlider1.value));
+                StartCoroutine(LengthSlider());
             }
             else
             {
@@ -237,7 +237,7 @@ public class DigData : MonoSingleton<DigData>
         }
     }
 
-    IEnumerator LengthSlider(float value)
+    IEnumerator LengthSlider()
     {
         int i = 0;
         while (i < 20)
@@ -360,7 +360,6 @@ public class DigData : MonoSingleton<DigData>
                 Money++;
                 yield return null;
             }
-            Money += tempAddMoney;
         }
         else
         {
